@@ -2,6 +2,7 @@ public enum ModelType
 {
     Normal,//普通模式0
     Special,//特殊模式1
+    animator,//动画模式2
 }
 
 public enum PlayModel
