@@ -202,6 +202,7 @@ namespace UnityEngine
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static readonly List<AsyncOperation> operations = new List<AsyncOperation>();
         internal static int frames;
+        static bool inFrame;
 
         internal class Routine
         {
@@ -212,7 +213,8 @@ namespace UnityEngine
             internal bool Step()
             {
                 if (!body.MoveNext()) return false;
-                due = Time.time + (body.Current is WaitForSeconds w ? w.seconds : Time.deltaTime);
+                // Between frames, the next frame runs at the current time.
+                due = Time.time + (body.Current is WaitForSeconds w ? w.seconds : inFrame ? Time.deltaTime : 0);
                 return true;
             }
 
@@ -223,6 +225,7 @@ namespace UnityEngine
         public static void Frame()
         {
             if (!Application.isPlaying) return;
+            inFrame = true;
             Physics.Step();
             behaviours.RemoveAll(b => !b);
             List<MonoBehaviour> live = behaviours.Where(b => b.enabled && b.gameObject.activeInHierarchy).ToList();
@@ -242,6 +245,7 @@ namespace UnityEngine
             }
             Input.Clear();
             frames++;
+            inFrame = false;
         }
 
         public static void Run(float seconds)
@@ -259,6 +263,7 @@ namespace UnityEngine
             operations.Clear();
             Physics.overlaps.Clear();
             frames = 0;
+            inFrame = false;
             Input.Clear();
             PlayerPrefs.values.Clear();
             SceneManagement.SceneManager.Reset();
