@@ -36,24 +36,16 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1920;
-        public static int height { get; private set; } = 1080;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
+        public static int width => 1920;
+        public static int height => 1080;
     }
 
     public struct Rect
     {
-        public float x, y, width, height;
+        public float width, height;
 
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
             this.width = width;
             this.height = height;
         }
@@ -105,11 +97,10 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center, size;
+        public Vector3 size;
 
         public Bounds(Vector3 center, Vector3 size)
         {
-            this.center = center;
             this.size = size;
         }
     }
