@@ -113,8 +113,8 @@ public class EarthTouch : MonoBehaviour
         {
             if (Input.GetTouch(0).phase == TouchPhase.Ended)
             {
-                // A drag uses up the ending touch: no action runs, and isMove is cleared for the
-                // next touch.
+                // A drag uses up the ending touch: no action runs, and isMove and IsMouseDown are
+                // cleared for the next touch.
                 if (!isMove)
                 {
                     if (IsMouseDown)
@@ -126,18 +126,24 @@ public class EarthTouch : MonoBehaviour
                 else
                 {
                     isMove = false;
+                    IsMouseDown = false;
                 }
             }
         }
         if (Input.touchCount > 1)
         {
-            if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
+            // A new pinch starts from where the fingers land.
+            if (Input.GetTouch(1).phase == TouchPhase.Began)
+            {
+                oldPosition1 = Input.GetTouch(0).position;
+                oldPosition2 = Input.GetTouch(1).position;
+            }
+            else if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
             {
                 Vector2 tempPosition1 = Input.GetTouch(0).position;
                 Vector2 tempPosition2 = Input.GetTouch(1).position;
-                // The old positions update only on pinch frames, so the first frame compares
-                // against the last pinch (or zero). Each frame scales by a fixed 1.05 whatever the
-                // distance change; 10 enlarging frames give 1.05^10 ≈ 1.63.
+                // Each frame scales by a fixed 1.05 whatever the distance change; 10 enlarging
+                // frames give 1.05^10 ≈ 1.63.
                 if (isEnlarge(oldPosition1, oldPosition2, tempPosition1, tempPosition2))
                 {
                     float oldScale = this.transform.localScale.x;

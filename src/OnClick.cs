@@ -279,12 +279,19 @@ public class OnClick : MonoBehaviour
                 else
                 {
                     isMove = false;
+                    IsMouseDown = false;
                 }
             }
         }
         if (Input.touchCount > 1)
         {//判断手指数大于1
-            if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
+            // A new pinch starts from where the fingers land.
+            if (Input.GetTouch(1).phase == TouchPhase.Began)
+            {
+                oldPosition1 = Input.GetTouch(0).position;
+                oldPosition2 = Input.GetTouch(1).position;
+            }
+            else if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
             {
                 //判断手指状态
                 Vector2 tempPosition1 = Input.GetTouch(0).position;

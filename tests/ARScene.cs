@@ -43,10 +43,21 @@ static class ARScene
 
     public static Vector2 On(GameObject thing) => Camera.main.WorldToScreenPoint(thing.transform.position);
 
-    public static void Tap(GameObject thing)
+    public static void Tap(GameObject thing) => TapAt(On(thing));
+
+    public static void TapAt(Vector2 at)
     {
-        Touch(Finger(TouchPhase.Began, On(thing)));
-        Touch(Finger(TouchPhase.Ended, On(thing)));
+        Touch(Finger(TouchPhase.Began, at));
+        Touch(Finger(TouchPhase.Ended, at));
+    }
+
+    /// <summary>One finger that lands on the thing, moves dx pixels and lifts.</summary>
+    public static void Drag(GameObject thing, float dx)
+    {
+        Vector2 at = On(thing);
+        Touch(Finger(TouchPhase.Began, at));
+        Touch(Finger(TouchPhase.Moved, at, dx));
+        Touch(Finger(TouchPhase.Ended, at));
     }
 
     /// <summary>Two fingers moving at this distance apart across the screen's middle.</summary>

@@ -42,11 +42,14 @@ public class FighterTests
     }
 
     [Fact]
-    public void ATapInSingleModeAttacksWithItsSoundAndEffect()
+    public void ATapInSingleModeAttacksWithItsSoundAndEffectButATapAfterADragOffItDoesNot()
     {
         ARScene.Build();
         OnClick kl = Fighter("kl", 0);
         kl.NormalAttackEffect = Effect("Hit");
+        ARScene.Drag(kl.gameObject, -10);
+        ARScene.TapAt(new Vector2(10, 10));
+        Assert.True(In(kl, "Idle"));
         ARScene.Tap(kl.gameObject);
         Assert.True(In(kl, "SingeAttack"));
         Assert.Equal("kl2", ARScene.Click.clip.name);

@@ -45,15 +45,13 @@ public class TouchTests
     }
 
     [Fact]
-    public void ADragTurnsTheModelAndRunsNoAction()
+    public void ADragTurnsTheModelAndRunsNoActionNorDoesALaterTapOffIt()
     {
         ARScene.Build();
         EarthTouch earth = Model("Earth", "Spin", "earth");
         earth.NeedScaleAndRoundObj = new GameObject("Moon");
-        Vector2 at = ARScene.On(earth.gameObject);
-        ARScene.Touch(ARScene.Finger(TouchPhase.Began, at));
-        ARScene.Touch(ARScene.Finger(TouchPhase.Moved, at, -10));
-        ARScene.Touch(ARScene.Finger(TouchPhase.Ended, at));
+        ARScene.Drag(earth.gameObject, -10);
+        ARScene.TapAt(new Vector2(10, 10));
         Assert.Equal(30, earth.transform.eulerAngles.y, 3);
         Assert.Equal(30, earth.NeedScaleAndRoundObj.transform.eulerAngles.y, 3);
         Assert.True(earth._animator.GetCurrentAnimatorStateInfo(0).IsName("Idle"));
