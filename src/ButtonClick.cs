@@ -32,7 +32,7 @@ public class ButtonClick : MonoBehaviour {
         // dir is joined to the name with no separator, so the directory the host returns must end
         // with one.
         string tgerDir = dir+ name;
-        CaptureCamera(tgerDir);
+        Destroy(CaptureCamera(tgerDir));
         m_activity.Call("screentShotSuccess",name);
     }
     private Texture2D CaptureCamera(string file)

@@ -26,8 +26,8 @@ public class OnClick_Cover : MonoBehaviour {
     public GameObject CameraEffectobj;
     public bool isPlayBgInfo = true;
     /// <summary>
-    /// The last Moved frame's two touch positions. They keep the previous gesture's values until
-    /// the next pinch frame overwrites them.
+    /// The two touch positions of the last pinch frame, or of the frame when the second finger
+    /// landed.
     /// </summary>
     Vector2 oldPosition1;
     Vector2 oldPosition2;
@@ -69,7 +69,7 @@ public class OnClick_Cover : MonoBehaviour {
     }
     void OnDisable()
     {
-        // _instance stays null until PlayInfoMusic.Start has run.
+        // _instance stays null until PlayInfoMusic.Awake has run.
         if (isPlayBgInfo && PlayInfoMusic._instance != null)
         {
             PlayInfoMusic._instance.Stop();
@@ -141,8 +141,14 @@ public class OnClick_Cover : MonoBehaviour {
         }
         if (Input.touchCount > 1)
         {
-            // Every Moved frame scales by exactly 5%, however far the fingers travelled.
-            if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
+            // A new pinch starts from where the fingers land. Every Moved frame scales by exactly
+            // 5%, however far the fingers travelled.
+            if (Input.GetTouch(1).phase == TouchPhase.Began)
+            {
+                oldPosition1 = Input.GetTouch(0).position;
+                oldPosition2 = Input.GetTouch(1).position;
+            }
+            else if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
             {
                 Vector2 tempPosition1 = Input.GetTouch(0).position;
                 Vector2 tempPosition2 = Input.GetTouch(1).position;

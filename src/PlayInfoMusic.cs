@@ -3,7 +3,8 @@ using UnityEngine;
 public class PlayInfoMusic : MonoBehaviour
 {
     public static PlayInfoMusic _instance = null;
-    void Start()
+    // Awake, so that a character enabled with the scene finds it.
+    void Awake()
     {
         _instance = this;
     }

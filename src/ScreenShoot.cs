@@ -15,6 +15,11 @@ public class ScreenShoot : MonoBehaviour {
 
     }
 
+    void OnDestroy()
+    {
+        ScreenshotManager.ScreenshotFinishedSaving -= ScreenshotSaved;
+    }
+
     public void Shoot_Onclick()
     {
         // The save runs as a coroutine on this object, so deactivating it stops the save.

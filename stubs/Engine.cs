@@ -50,7 +50,7 @@ namespace UnityEngine
             if (c is MonoBehaviour b)
             {
                 Player.behaviours.Add(b);
-                if (activeInHierarchy) Player.Send(b, "OnEnable");
+                if (activeInHierarchy) Player.Enable(b);
             }
             return c;
         }
@@ -68,16 +68,20 @@ namespace UnityEngine
 
         public static GameObject[] FindGameObjectsWithTag(string tag) => All.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
-        internal void Kill() => Change(() =>
+        internal void Kill()
         {
             List<GameObject> tree = Tree().ToList();
-            transform.parent = null;
-            foreach (GameObject g in tree)
+            Change(() =>
             {
-                g.destroyed = true;
-                All.Remove(g);
-            }
-        });
+                transform.parent = null;
+                foreach (GameObject g in tree)
+                {
+                    g.destroyed = true;
+                    All.Remove(g);
+                }
+            });
+            foreach (MonoBehaviour b in tree.SelectMany(g => g.comps.OfType<MonoBehaviour>()).Where(b => b.awake)) Player.Send(b, "OnDestroy");
+        }
 
         IEnumerable<GameObject> Tree() => new[] { this }.Concat(transform.children.SelectMany(t => t.gameObject.Tree()));
 
@@ -93,7 +97,8 @@ namespace UnityEngine
                 foreach (MonoBehaviour b in tree[i].comps.OfType<MonoBehaviour>().ToList())
                 {
                     if (was[i]) Player.routines.RemoveAll(r => r.owner == b);
-                    Player.Send(b, was[i] ? "OnDisable" : "OnEnable");
+                    if (was[i]) Player.Send(b, "OnDisable");
+                    else Player.Enable(b);
                 }
             }
         }
@@ -115,7 +120,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool started;
+        internal bool awake, started;
 
         public void StartCoroutine(IEnumerator routine)
         {
@@ -270,6 +275,14 @@ namespace UnityEngine
             HostActivity.Current = new HostActivity();
             CameraDevice.Instance.Stop();
             Application.isPlaying = true;
+        }
+
+        // Awake once, the first time the behaviour's object is active, then OnEnable.
+        internal static void Enable(MonoBehaviour b)
+        {
+            if (!b.awake) Send(b, "Awake");
+            b.awake = true;
+            Send(b, "OnEnable");
         }
 
         internal static void Send(Component c, string method, params object[] args) =>

@@ -88,12 +88,13 @@ public class HostTests
     }
 
     [Fact]
-    public void ShootingSavesAPngToTheAlbumAndThenShowsTheTip()
+    public void ShootingSavesAPngToTheAlbumAndThenShowsTheTipOfALiveShooterOnly()
     {
         Player.Reset();
-        ScreenShoot shoot = new GameObject("Shoot").AddComponent<ScreenShoot>();
-        shoot.TipsObj = new GameObject("Tips");
-        shoot.TipsObj.SetActive(false);
+        ScreenShoot gone = Shoot();
+        Player.Frame();
+        Object.Destroy(gone.gameObject);
+        ScreenShoot shoot = Shoot();
         Player.Frame();
         string album = Path.Combine(Application.persistentDataPath, "ARDouDou");
         int before = Directory.Exists(album) ? Directory.GetFiles(album, "*.png").Length : 0;
@@ -101,5 +102,14 @@ public class HostTests
         Player.Frame();
         Assert.Equal(before + 1, Directory.GetFiles(album, "*.png").Length);
         Assert.True(shoot.TipsObj.activeInHierarchy);
+        Assert.False(gone.TipsObj.activeInHierarchy);
+    }
+
+    static ScreenShoot Shoot()
+    {
+        ScreenShoot shoot = new GameObject("Shoot").AddComponent<ScreenShoot>();
+        shoot.TipsObj = new GameObject("Tips");
+        shoot.TipsObj.SetActive(false);
+        return shoot;
     }
 }

@@ -5,8 +5,9 @@ public class PageTests
 {
     static OnClick_Cover Page()
     {
+        // Built with the scene: the page enables before any Start has run.
+        PlayInfoMusic._instance = null;
         ARScene.Build();
-        Player.Frame();
         GameObject page = new GameObject("Page");
         page.SetActive(false);
         OnClick_Cover cover = page.AddComponent<OnClick_Cover>();
