@@ -18,6 +18,8 @@ public class LoadScene : MonoBehaviour
     string.Empty;
 #endif
     private WWW www;
+    // The last loaded scene's bundle, unloaded before the next one loads.
+    static AssetBundle bundle;
     AndroidJavaObject m_activity = null;
     // Use this for initialization
     void Start()
@@ -54,7 +56,11 @@ public class LoadScene : MonoBehaviour
         {
             int displayProgress = 0;
             int toProgress = 0;
-            AssetBundle bundle = www.assetBundle;
+            if (bundle != null)
+            {
+                bundle.Unload(false);
+            }
+            bundle = www.assetBundle;
             AsyncOperation op = SceneManager.LoadSceneAsync(name);
             op.allowSceneActivation = false;
             while (op.progress < 0.9f)

@@ -33,10 +33,16 @@ namespace UnityEngine
 
     public class AssetBundle : Object
     {
+        readonly string scene;
+
         internal AssetBundle(string scene)
         {
+            this.scene = scene;
             SceneManagement.SceneManager.bundled.Add(scene);
         }
+
+        /// <summary>Its scene can no longer be loaded; a scene already loaded stays.</summary>
+        public void Unload(bool unloadAllLoadedObjects) => SceneManagement.SceneManager.bundled.Remove(scene);
     }
 
     public class AsyncOperation
