@@ -104,7 +104,7 @@ public class EarthTouch : MonoBehaviour
                 this.transform.Rotate(Vector3.up * -tmpFinger.x * 3, Space.Self);
                 if (null!= NeedScaleAndRoundObj)
                 {
-                    NeedScaleAndRoundObj.transform.transform.Rotate(Vector3.up * -tmpFinger.x * 3, Space.Self);
+                    NeedScaleAndRoundObj.transform.Rotate(Vector3.up * -tmpFinger.x * 3, Space.Self);
                 }
                 isMove = true;
             }

@@ -34,7 +34,7 @@ public class ScreenArea : MonoBehaviour {
     public Material Sp_Tran;//默认透明是为了删除残影
 	// Use this for initialization
 	void Start () {
-        CanS = GameObject.Find("Canvas").gameObject.GetComponent<CanvasScaler>();
+        CanS = GameObject.Find("Canvas").GetComponent<CanvasScaler>();
         // Converts reference-resolution pixels to screen pixels. For example, a 1920-wide screen
         // with a 960 reference gives 2.
         X_Sc = Screen.width / CanS.referenceResolution.x;

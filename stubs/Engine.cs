@@ -40,7 +40,6 @@ namespace UnityEngine
         }
 
         internal override bool Alive => !destroyed;
-        public GameObject gameObject => this;
         public bool activeInHierarchy => self && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public T AddComponent<T>() where T : Component, new()
