@@ -31,8 +31,8 @@ public class ButtonClick : MonoBehaviour {
         string name = DateTime.Now.ToFileTimeUtc().ToString() + ".png";
         // dir is joined to the name with no separator, so the directory the host returns must end
         // with one.
-        string tgerDir = dir+ name;
-        Destroy(CaptureCamera(tgerDir));
+        string filePath = dir+ name;
+        Destroy(CaptureCamera(filePath));
         m_activity.Call("screentShotSuccess",name);
     }
     private Texture2D CaptureCamera(string file)

@@ -54,7 +54,6 @@ public class LoadScene : MonoBehaviour
         }
         else
         {
-            int displayProgress = 0;
             int toProgress = 0;
             if (bundle != null)
             {
