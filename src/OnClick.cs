@@ -185,7 +185,7 @@ public class OnClick : MonoBehaviour
             this.GetComponent<Rigidbody>().freezeRotation = true;
         }
     }
-    bool isCurrry;
+    bool isInStandby;
     // Update is called once per frame
     bool isMove;
     void Update()
@@ -193,7 +193,7 @@ public class OnClick : MonoBehaviour
         // The state name is lowercase "standby". The effect starts once per entry into it.
         if (am.GetCurrentAnimatorStateInfo(0).IsName("standby"))
         {
-            if (!isCurrry)
+            if (!isInStandby)
             {
                 if (null != StandByEffect)
                 {
@@ -203,7 +203,7 @@ public class OnClick : MonoBehaviour
                         t_ps.Play();
                     }
                 }
-                isCurrry = true;
+                isInStandby = true;
             }
         }
         else
@@ -215,9 +215,9 @@ public class OnClick : MonoBehaviour
                 {
                     t_ps.Stop();
                 }
-                // isCurrry resets only when StandByEffect is assigned, so without it the entry
+                // isInStandby resets only when StandByEffect is assigned, so without it the entry
                 // flag stays set.
-                isCurrry = false;
+                isInStandby = false;
             }
         }
         if (IsCheckAnima)//如果正在检测动画
